@@ -28,11 +28,13 @@ namespace MsgViewer
 
             // A missing config file reads as "1", so only a file whose PType entry differs from
             // "1" turns off the Activate and Buy toolbar items.
-            if (ReadEntryFromConfigFile(Constants.CONFIGFILE, "PType:") != "1")
+            string pType = ReadEntryFromConfigFile(Constants.CONFIGFILE, "PType:");
+            if (pType != "1")
             {
                 ActivateButton.Enabled = false;
                 BuyButton.Enabled = false;
             }
+            Window.Title = pType == "1" ? Constants.PRODUCTNAMEDEMO : Constants.STANDARD_PRODUCTNAME;
 		}
 
 		#region Perpare for Segue
