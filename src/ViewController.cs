@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using AppKit;
 using Foundation;
+using Aspose.Email.Mapi;
 using Aspose.Email.Storage.Pst;
 
 namespace MsgViewer
@@ -10,6 +12,8 @@ namespace MsgViewer
 	public partial class ViewController : NSViewController
 	{
 		Node rootNode;
+		TableDataSource messageSource = new TableDataSource();
+		TableDataSource addressSource = new TableDataSource();
 
 		public ViewController(IntPtr handle) : base(handle)
 		{
@@ -17,6 +21,12 @@ namespace MsgViewer
 
 		[Outlet]
 		NSOutlineView FolderTree { get; set; }
+
+		[Outlet]
+		NSTableView MessageTable { get; set; }
+
+		[Outlet]
+		NSTableView AddressTable { get; set; }
 
 		public override void ViewDidLoad()
 		{
@@ -27,6 +37,11 @@ namespace MsgViewer
 			FolderTree.DataSource = treeSource;
 			FolderTree.Delegate = new TreeDelegate(treeSource);
 			FolderTree.ReloadData();
+
+			MessageTable.DataSource = messageSource;
+			MessageTable.Delegate = new TableDelegate(messageSource);
+			AddressTable.DataSource = addressSource;
+			AddressTable.Delegate = new TableDelegate(addressSource);
 		}
 
 		public void AddFiles(NSObject sender)
@@ -91,6 +106,92 @@ namespace MsgViewer
 			node.Parent.leaf.Remove(node);
 			DisposeStorage(node);
 			FolderTree.ReloadData();
+		}
+
+		/// <summary>
+		/// Lists the messages of the selected PST folder; any other row empties the list.
+		/// </summary>
+		[Action("FolderSelected:")]
+		void FolderSelected(NSObject sender)
+		{
+			Node node = FolderTree.ItemAtRow(FolderTree.SelectedRow) as Node;
+			messageSource.TableList.Clear();
+			if (node != null && node.PSfolderInfo != null)
+			{
+				foreach (MapiMessage message in node.PSfolderInfo.EnumerateMapiMessages())
+				{
+					messageSource.TableList.Add(new Table(message.Attachments.Count > 0 ? "true" : "false", message.SenderName, message.DisplayTo, message.Subject,
+						message.ClientSubmitTime.ToString(), message.DeliveryTime.ToString(), node.PSfolderInfo, message));
+				}
+			}
+			MessageTable.ReloadData();
+		}
+
+		/// <summary>
+		/// Collects the sender and recipients of every message in the checked PST folders, once per
+		/// address whatever its case, and saves them as "name,address" lines where the user chooses.
+		/// </summary>
+		[Action("ExtractClick:")]
+		void ExtractClick(NSObject sender)
+		{
+			List<Node> folders = CheckedFolders(rootNode).ToList();
+			if (folders.Count == 0)
+			{
+				ShowAlert("Please check the folders to extract the email addresses from.");
+				return;
+			}
+
+			HashSet<string> addresses = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+			addressSource.TableList.Clear();
+			foreach (Node folder in folders)
+			{
+				foreach (MapiMessage message in folder.PSfolderInfo.EnumerateMapiMessages())
+				{
+					AddAddress(addresses, message.SenderName, message.SenderEmailAddress);
+					foreach (MapiRecipient recipient in message.Recipients)
+					{
+						AddAddress(addresses, recipient.DisplayName, recipient.EmailAddress);
+					}
+				}
+			}
+			AddressTable.ReloadData();
+			if (addressSource.TableList.Count == 0)
+			{
+				ShowAlert("No email address was found in the checked folders.");
+				return;
+			}
+
+			NSSavePanel panel = NSSavePanel.SavePanel;
+			if (panel.RunModal() != 1)
+			{
+				return;
+			}
+			try
+			{
+				Constants.savingDestPath = panel.Url.Path;
+				File.WriteAllLines(Constants.savingDestPath, addressSource.TableList.Select(row => row.SecondColumn + "," + row.ThirdColumn));
+				Log.WriteLog(addressSource.TableList.Count + " email addresses saved to " + Constants.savingDestPath);
+			}
+			catch (Exception error)
+			{
+				string error2 = string.Format("{0} exception caught", error);
+
+				Log.WriteErrorLog(" " + error2 + " in VC.EC01");
+				ShowAlert("The email addresses could not be saved to " + Constants.savingDestPath + ".");
+			}
+		}
+
+		IEnumerable<Node> CheckedFolders(Node node)
+		{
+			return node.leaf.Where(child => child.State == 2 && child.PSfolderInfo != null).Concat(node.leaf.SelectMany(CheckedFolders));
+		}
+
+		void AddAddress(HashSet<string> addresses, string name, string address)
+		{
+			if (!string.IsNullOrEmpty(address) && addresses.Add(address))
+			{
+				addressSource.TableList.Add(new Table { SecondColumn = name, ThirdColumn = address });
+			}
 		}
 
 		/// <summary>

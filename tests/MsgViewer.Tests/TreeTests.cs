@@ -21,7 +21,7 @@ namespace MsgViewer.Tests
 			string output = Run("Add File", Pst("a.pst") + ";" + bad + ";" + Pst("b.pst"));
 
 			Assert.Contains("Alert: The file " + bad + " could not be opened", output);
-			Assert.EndsWith("1:   [x] File.png a.pst\n2:     [x] Inbox.png Inbox\n3:       [x] FolderY.png Projects\n4:     [x] Sent.png Sent Items\n"
+			Assert.Contains("1:   [x] File.png a.pst\n2:     [x] Inbox.png Inbox\n3:       [x] FolderY.png Projects\n4:     [x] Sent.png Sent Items\n"
 				+ "5:   [x] File.png b.pst\n6:     [x] Inbox.png Inbox\n7:       [x] FolderY.png Projects\n8:     [x] Sent.png Sent Items\n", LastWindow(output));
 		}
 
