@@ -250,8 +250,12 @@ namespace MsgViewer
 			alert.RunModal();
 		}
 
+		/// <summary>
+		/// Leaves demo mode once the activation has been accepted.
+		/// </summary>
 		public void PostActivation()
 		{
+			View.Window.Title = Constants.STANDARD_PRODUCTNAME;
 		}
 	}
 }

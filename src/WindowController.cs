@@ -171,7 +171,7 @@ namespace MsgViewer
         {
             try
             {
-                Process.Start(Constants.HELPURL);
+                Process.Start(new ProcessStartInfo(Constants.HELPURL) { UseShellExecute = true });
             }
             catch (Exception error)
             {
@@ -186,7 +186,7 @@ namespace MsgViewer
         {
             try
             {
-                Process.Start(Constants.HELPURL);
+                Process.Start(new ProcessStartInfo(Constants.HELPURL) { UseShellExecute = true });
             }
             catch (Exception error)
             {
@@ -201,7 +201,7 @@ namespace MsgViewer
         {
             try
             {
-                Process.Start(Constants.WEBSITE);
+                Process.Start(new ProcessStartInfo(Constants.WEBSITE) { UseShellExecute = true });
             }
             catch (Exception error)
             {
