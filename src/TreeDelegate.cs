@@ -212,14 +212,14 @@ namespace MsgViewer
                                 else
                                 {
                                     NodeObj.State = 1;
-                                    tmpType = 3;
+                                    tmpType = 1;
                                     tmpType2 = 1;
                                 }
                             }
                             else
                             {
                                 NodeObj.State = 1;
-                                tmpType = 3;
+                                tmpType = 1;
                                 tmpType2 = 1;
                             }
 

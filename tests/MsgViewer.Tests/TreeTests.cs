@@ -42,9 +42,10 @@ namespace MsgViewer.Tests
 		[Fact]
 		public void CheckingAFolderChangesItsChildrenAndAncestors()
 		{
-			string window = LastWindow(Run("Add File", Pst("a.pst"), "check 2"));
+			string output = Run("Add File", Pst("a.pst"), "check 2", "check 4", "check 2");
 
-			Assert.Contains("0: [-] Root.png PST Files\n1:   [-] File.png a.pst\n2:     [-] Inbox.png Inbox\n3:       [ ] FolderY.png Projects\n4:     [x] Sent.png", window);
+			Assert.Contains("0: [-] Root.png PST Files\n1:   [-] File.png a.pst\n2:     [-] Inbox.png Inbox\n3:       [ ] FolderY.png Projects\n4:     [x] Sent.png", output);
+			Assert.Contains("0: [ ] Root.png PST Files\n1:   [ ] File.png a.pst\n2:     [ ] Inbox.png Inbox\n3:       [ ] FolderY.png Projects\n4:     [ ] Sent.png", LastWindow(output));
 		}
 
 		[Fact]
@@ -91,7 +92,7 @@ namespace MsgViewer.Tests
 			Assert.Equal(2, Click(root, leaf));
 			Assert.Equal(new[] { 2, 3 }, new[] { folder.State, root.State });
 			Assert.Equal(1, Click(root, leaf));
-			Assert.Equal(new[] { 3, 3 }, new[] { folder.State, root.State });
+			Assert.Equal(new[] { 1, 1 }, new[] { folder.State, root.State });
 		}
 
 		[Fact]
