@@ -81,7 +81,7 @@ namespace MsgViewer
         /// Child nodes; NodeList exposes this same list, so either name can be used to read or
         /// replace it.
         /// </summary>
-        public IList<Node> leaf = new List<Node>();
+        public IList<Node> Children = new List<Node>();
 
         public Node()
         {
@@ -91,11 +91,11 @@ namespace MsgViewer
         {
             get
             {
-                return leaf;
+                return Children;
             }
             set
             {
-                leaf = value;
+                Children = value;
             }
         }
 
@@ -103,7 +103,7 @@ namespace MsgViewer
         {
             get
             {
-                return leaf.Count > 0;
+                return Children.Count > 0;
             }
         }
 

@@ -49,7 +49,7 @@ namespace MsgViewer
                     {
                         int count = 0;
 
-                        foreach (Node node1 in node.leaf)
+                        foreach (Node node1 in node.Children)
                         {
                             if (node1.State != 1)
                             {
@@ -87,7 +87,7 @@ namespace MsgViewer
 
                 if (node.HasChildren)
                 {
-                    foreach (Node childNode in node.leaf)
+                    foreach (Node childNode in node.Children)
                     {
                         if (nodeState != childNode.State)
                         {
@@ -117,7 +117,7 @@ namespace MsgViewer
            {
                if (node.HasChildren)
                {
-                   foreach (Node childNode in node.leaf)
+                   foreach (Node childNode in node.Children)
                    {
                        childNode.State = state;
                        ShowAllNodes(childNode, state);

@@ -89,7 +89,7 @@ namespace MsgViewer
 			}
 			if (folderNode.HasChildren)
 			{
-				rootNode.leaf.Add(folderNode);
+				rootNode.Children.Add(folderNode);
 			}
 			FolderTree.ReloadData();
 		}
@@ -103,7 +103,7 @@ namespace MsgViewer
 				return;
 			}
 
-			node.Parent.leaf.Remove(node);
+			node.Parent.Children.Remove(node);
 			DisposeStorage(node);
 			FolderTree.ReloadData();
 		}
@@ -183,7 +183,7 @@ namespace MsgViewer
 
 		IEnumerable<Node> CheckedFolders(Node node)
 		{
-			return node.leaf.Where(child => child.State == 2 && child.PSfolderInfo != null).Concat(node.leaf.SelectMany(CheckedFolders));
+			return node.Children.Where(child => child.State == 2 && child.PSfolderInfo != null).Concat(node.Children.SelectMany(CheckedFolders));
 		}
 
 		void AddAddress(HashSet<string> addresses, string name, string address)
@@ -216,7 +216,7 @@ namespace MsgViewer
 
 			Node fileNode = new Node { Name = Path.GetFileName(path), FullPath = path, itemFlag = 2, State = 2, Parent = parent, pst = pst, RootfolderInfo = pst.RootFolder };
 			AddFolderNodes(fileNode, pst.RootFolder);
-			parent.leaf.Add(fileNode);
+			parent.Children.Add(fileNode);
 		}
 
 		void AddFolderNodes(Node parent, FolderInfo folder)
@@ -226,7 +226,7 @@ namespace MsgViewer
 				// itemFlag 3: TreeDelegate picks the icon from the folder's name.
 				Node node = new Node { Name = subFolder.DisplayName, PSfolderInfo = subFolder, EmailCount = subFolder.ContentCount, itemFlag = 3, State = 2, Parent = parent };
 				AddFolderNodes(node, subFolder);
-				parent.leaf.Add(node);
+				parent.Children.Add(node);
 			}
 		}
 
@@ -236,7 +236,7 @@ namespace MsgViewer
 			{
 				node.pst.Dispose();
 			}
-			foreach (Node child in node.leaf)
+			foreach (Node child in node.Children)
 			{
 				DisposeStorage(child);
 			}

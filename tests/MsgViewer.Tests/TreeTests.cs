@@ -61,7 +61,7 @@ namespace MsgViewer.Tests
 		static Node Child(Node parent, int state)
 		{
 			var node = new Node { Name = "n", Parent = parent, State = state };
-			parent.leaf.Add(node);
+			parent.Children.Add(node);
 			return node;
 		}
 
