@@ -49,9 +49,9 @@ namespace MsgViewer
                     {
                         int count = 0;
 
-                        foreach (Node node1 in node.Children)
+                        foreach (Node childNode in node.Children)
                         {
-                            if (node1.State != 1)
+                            if (childNode.State != 1)
                             {
                                 count++;
                             }
@@ -82,14 +82,13 @@ namespace MsgViewer
         {
             try
             {
-                int nodeState = state;
                 int itemState = 0;
 
                 if (node.HasChildren)
                 {
                     foreach (Node childNode in node.Children)
                     {
-                        if (nodeState != childNode.State)
+                        if (state != childNode.State)
                         {
                             itemState = 1;
                             break;
@@ -142,8 +141,7 @@ namespace MsgViewer
 
                 // A new cell view, checkbox and handler are built on every call, with no view
                 // reuse, so each reload attaches a fresh Activated handler to a new button.
-                NSButton button = null; ;
-                    button = new NSButton(new CGRect(5, 0, 16, 16));
+                NSButton button = new NSButton(new CGRect(5, 0, 16, 16));
                     view.AddSubview(button);
                     button.SetButtonType(NSButtonType.Switch);
                     button.AllowsMixedState = true;
@@ -164,11 +162,10 @@ namespace MsgViewer
                     {
                         button.Activated += (sender, e) =>
                         {
-                            // tmpType is what ancestors get recomputed against; tmpType2 is what
-                            // descendants are forced to. They differ only for the mixed case,
+                            // parentState is what ancestors get recomputed against; childState is
+                            // what descendants are forced to. They differ only for the mixed case,
                             // where children are set to 1 while parents are compared to 3.
-                            int tmpType = 1, tmpType2 = 0;
-                            var button1 = (NSButton)sender;
+                            int parentState = 1, childState = 0;
 
                             // A top-level node only toggles between checked and unchecked; a mixed
                             // or unknown state becomes unchecked.
@@ -177,27 +174,27 @@ namespace MsgViewer
                                 if (NodeObj.State == 1)
                                 {
                                     NodeObj.State = 2;
-                                    tmpType = 2;
-                                    tmpType2 = 2;
+                                    parentState = 2;
+                                    childState = 2;
                                 }
                                 else if (NodeObj.State == 2)
                                 {
                                     NodeObj.State = 1;
-                                    tmpType = 1;
-                                    tmpType2 = 1;
+                                    parentState = 1;
+                                    childState = 1;
                                 }
                                 else
                                 {
                                     NodeObj.State = 1;
-                                    tmpType = 1;
-                                    tmpType2 = 1;
+                                    parentState = 1;
+                                    childState = 1;
                                 }
                             }
                             else if (NodeObj.State == 1)
                             {
                                 NodeObj.State = 2;
-                                tmpType = 2;
-                                tmpType2 = 2;
+                                parentState = 2;
+                                childState = 2;
                             }
                             else if (NodeObj.State == 2)
                             {
@@ -206,27 +203,27 @@ namespace MsgViewer
                                 if (NodeObj.HasChildren)
                                 {
                                     NodeObj.State = 3;
-                                    tmpType = 3;
-                                    tmpType2 = 1;
+                                    parentState = 3;
+                                    childState = 1;
                                 }
                                 else
                                 {
                                     NodeObj.State = 1;
-                                    tmpType = 1;
-                                    tmpType2 = 1;
+                                    parentState = 1;
+                                    childState = 1;
                                 }
                             }
                             else
                             {
                                 NodeObj.State = 1;
-                                tmpType = 1;
-                                tmpType2 = 1;
+                                parentState = 1;
+                                childState = 1;
                             }
 
                             // Children must be updated before the parents are recomputed, because
                             // ShowAllParent reads the child states.
-                            ShowAllNodes(NodeObj, tmpType2);
-                            ShowAllParent(NodeObj.Parent, tmpType);
+                            ShowAllNodes(NodeObj, childState);
+                            ShowAllParent(NodeObj.Parent, parentState);
                             // A full reload is needed, since ancestor and descendant rows all may
                             // have changed.
                             outlineView.ReloadData();
@@ -243,7 +240,7 @@ namespace MsgViewer
                 view.ImageView = new NSImageView(new CGRect(25, 0, 16, 16));
                     view.AddSubview(view.ImageView);
 
-                    string tmpstr = "FolderY.png";
+                    string iconName = "FolderY.png";
 
                     // Icons are set only for the column with exactly this title; other columns get
                     // a cell with an empty image view.
@@ -251,15 +248,15 @@ namespace MsgViewer
                     {
                       if (NodeObj.itemFlag == 0)
                         {
-                            tmpstr = "Root.png";
+                            iconName = "Root.png";
                         }
                         else if (NodeObj.itemFlag == 1)
                         {
-                            tmpstr = "Folder.png";
+                            iconName = "Folder.png";
                         }
                         else if (NodeObj.itemFlag == 2)
                         {
-                            tmpstr = "File.png";
+                            iconName = "File.png";
                         }
                         else
 
@@ -271,45 +268,45 @@ namespace MsgViewer
                                    (NodeObj.Name.ToLower().Trim().Contains("adressbuch"))
                               )
                         {
-                            tmpstr = "Contact.png" ;
+                            iconName = "Contact.png" ;
                         }
                         else
                             if ((NodeObj.Name.ToLower().Trim().Contains("calendar")) || (NodeObj.Name.ToLower().Trim().Contains("kalender")))
                         {
-                            tmpstr = "Calender.png";
+                            iconName = "Calender.png";
                         }
                         else
                             if ((NodeObj.Name.ToLower().Trim().Contains("deleted items")) || (NodeObj.Name.ToLower().Trim().Contains("trash")))
                         {
-                            tmpstr = "Deleted.png";
+                            iconName = "Deleted.png";
                         }
                         else
                             if ((NodeObj.Name.ToLower().Trim().Contains("drafts")))
                         {
-                            tmpstr = "Draft.png";
+                            iconName = "Draft.png";
                         }
                         else
                             if ((NodeObj.Name.ToLower().Trim().Contains("inbox")))
                         {
-                            tmpstr = "Inbox.png";
+                            iconName = "Inbox.png";
                         }
                         else
                             if ((NodeObj.Name.ToLower().Trim().Contains("sent items")))
                         {
-                            tmpstr = "Sent.png";
+                            iconName = "Sent.png";
                         }
                         else
                             if ((NodeObj.Name.ToLower().Trim().Contains("notes")))
                         {
-                            tmpstr = "Notes.png" ;
+                            iconName = "Notes.png" ;
                         }
                         else
                             if ((NodeObj.Name.ToLower().Trim().Contains("tasks")))
                         {
-                            tmpstr = "Task.png";
+                            iconName = "Task.png";
                         }
 
-                        view.ImageView.Image =  NSImage.ImageNamed(tmpstr);
+                        view.ImageView.Image =  NSImage.ImageNamed(iconName);
                         view.TextField.StringValue = NodeObj.Name;
                     }
 
@@ -407,12 +404,12 @@ namespace MsgViewer
             try
             {
                 // Appends to DirInfo.txt on the Desktop, a different file from the one Log uses.
-                var File = new System.IO.FileStream(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop) + "/DirInfo.txt", System.IO.FileMode.Append, System.IO.FileAccess.Write);
+                var fileStream = new System.IO.FileStream(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop) + "/DirInfo.txt", System.IO.FileMode.Append, System.IO.FileAccess.Write);
 
-                var File_Writer = new System.IO.StreamWriter(File);
-                File_Writer.WriteLine(strMessage);
-                File_Writer.Close();
-                File.Close();
+                var fileWriter = new System.IO.StreamWriter(fileStream);
+                fileWriter.WriteLine(strMessage);
+                fileWriter.Close();
+                fileStream.Close();
                 return true;
             }
             catch (Exception)
