@@ -6,11 +6,11 @@ namespace MsgViewer
 {
     /// <summary>
     /// Presents a single root node. The outline view's null item stands for the invisible top
-    /// level, and its one child is tdsNode.
+    /// level, and its one child is rootNode.
     /// </summary>
     public class TreeDataSource : NSOutlineViewDataSource
     {
-        protected Node tdsNode;
+        protected Node rootNode;
 
         public TreeDataSource()
         {
@@ -18,7 +18,7 @@ namespace MsgViewer
 
         public TreeDataSource(Node tmpNode)
         {
-            tdsNode = tmpNode;
+            rootNode = tmpNode;
         }
 
         public override nint GetChildrenCount(NSOutlineView outlineView, NSObject item)
@@ -29,7 +29,7 @@ namespace MsgViewer
                 if (item == null)
                 {
                     // The top level always reports exactly one child, the root node, even when
-                    // tdsNode has no children.
+                    // rootNode has no children.
                     childrenCount = 1;
                 }
                 else
@@ -65,7 +65,7 @@ namespace MsgViewer
                 {
                     // Never reached through the view for a null item, but it guards the case of
                     // asking about the top level itself.
-                    itemExpandable = tdsNode.HasChildren;
+                    itemExpandable = rootNode.HasChildren;
                 }
                 else
                 { 
@@ -98,7 +98,7 @@ namespace MsgViewer
             {
                 if (item == null)
                 {
-                    objValue = (NSString) tdsNode.Name;
+                    objValue = (NSString) rootNode.Name;
                 }
                 else
                 {
@@ -121,9 +121,9 @@ namespace MsgViewer
                 string error2 = string.Format("{0} exception caught", error);
 
                 Log.WriteErrorLog(" " + error2 + " in T2TDS.GetObjectValue");
-                // Falls back to the root's name; if tdsNode is null this throws again outside the
+                // Falls back to the root's name; if rootNode is null this throws again outside the
                 // catch.
-                objValue = (NSString)tdsNode.Name;
+                objValue = (NSString)rootNode.Name;
             }
 
             return objValue;
@@ -136,7 +136,7 @@ namespace MsgViewer
             {
                 if (item == null)
                 {
-                    rtnNode = tdsNode;
+                    rtnNode = rootNode;
                 }
                 else
                 {
@@ -150,7 +150,7 @@ namespace MsgViewer
                 string error2 = string.Format("{0} exception caught", error);
 
                 Log.WriteErrorLog(" " + error2 + " in T2TDS.GetChild");
-                rtnNode = tdsNode;
+                rtnNode = rootNode;
             }
 
             return rtnNode;
