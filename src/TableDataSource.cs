@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using AppKit;
 using Foundation;
-using MsgViewer;
 
 namespace MsgViewer
 {
@@ -21,7 +20,7 @@ namespace MsgViewer
 
         public override nint GetRowCount(NSTableView tableView)
         {
-            return (nint)(TableList.Count);
+            return TableList.Count;
         }
 
     }

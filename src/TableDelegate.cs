@@ -59,15 +59,14 @@ namespace MsgViewer
                 return viewA;
             }
             
-            var cellIdentifier = CellIdentifier;
             // All text columns share one reuse identifier, so every column's text must be set on
             // each call, as the switch below does.
-            var view = (NSTextField)tableView.MakeView(cellIdentifier, this);
+            var view = (NSTextField)tableView.MakeView(CellIdentifier, this);
 
             if (view == null)
             {
                 view = new NSTextField();
-                view.Identifier = cellIdentifier;
+                view.Identifier = CellIdentifier;
                 view.BackgroundColor = NSColor.Clear;
                 view.Bordered = false;
                 view.Selectable = false;

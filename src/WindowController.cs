@@ -20,7 +20,7 @@ namespace MsgViewer
 		{
 			base.AwakeFromNib ();
 
-            string path = System.Environment.GetFolderPath((System.Environment.SpecialFolder.UserProfile));
+            string path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile);
             // The config directory sits directly under the user's home folder, named by
             // PRODUCTNAMEDIR; every config read builds its path from this value, so it must be set
             // before the first read.
